@@ -1,0 +1,21 @@
+namespace WeatherSensor_Pro.Entity.AddrManage
+{
+    /// <summary>
+    /// Humidity sensor map. The read range 0x2000 to 0x202D is inclusive, giving 46 registers.
+    /// </summary>
+    public class AddrHumidity:AddrParent
+    {
+        public AddrHumidity()
+        {
+            readStartAddr = 0x2000;
+            readEndingAddr = 0x202D;
+            readRegisterCount = readEndingAddr - readStartAddr + 1;
+            saveStartAddr = 0x2000;
+            saveEndingAddr = 0x200B;
+
+            // Reset and restore-default commands use single registers outside the save range.
+            resetAddr = 0x2015;
+            defaultAddr = 0x2016;
+        }
+    }
+}
