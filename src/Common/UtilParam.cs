@@ -105,7 +105,7 @@ namespace WeatherSensor_Pro.Common
         public static byte upg_status = 0;
         public static String upg_file_url = "";
         public static int is_upging = 0;//启动升级 设置进升级模式
-        public static double package_size = 128;//数据包长度
+        public static int package_size = 128;//数据包长度
         public static int baud_upg = 115200;//升级时的最大波特率
         public static int hank_dtime = 200;//升级的时候握手的等待时间
 

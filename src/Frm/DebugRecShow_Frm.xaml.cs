@@ -11,8 +11,6 @@ using WeatherSensor_Pro.Common;
 using System.Threading;
 using WeatherSensor_Pro.Entity.Debug;
 using System.IO;
-using WeatherSensor_Pro.Common.Eum;
-using WeatherSensor_Pro.Entity.Enum;
 using System.ComponentModel;
 using WeatherSensor_Pro.View;
 
@@ -158,7 +156,7 @@ namespace WeatherSensor_Pro.Frm
                             if (UtilParam.isSaveDebugRec)
                             {
                                 bool success = UIUtil.WriteDebugRecToFile(debugRecord.str);//写日志
-                                if (success)
+                                if (!success)
                                 {
                                     this.Dispatcher.Invoke(new Action(() =>
                                     {

@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using WeatherSensor_Pro.Common;
-using WeatherSensor_Pro.Config;
 using WeatherSensor_Pro.Frm;
 using WeatherSensor_Pro.Tool;
 
@@ -339,7 +338,7 @@ namespace WeatherSensor_Pro.Frm
 
             if (cm_serialport.Text.Equals(""))
             {
-                lb_upg_statu_upg_frm_lang.Text = WeatherSensor_Pro.Tool.LocalizationManager.GetString("未识别到设备");
+                lb_upg_statu_upg_frm_lang.Text = WeatherSensor_Pro.Tool.LocalizationManager.GetString("DeviceNotFound");
                 lb_upg_statu_upg_frm_lang.ForeColor = Color.Red;
                 return;
             }

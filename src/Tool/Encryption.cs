@@ -81,7 +81,7 @@ namespace WeatherSensor_Pro.Tool
         /// Busy-waits on a Stopwatch and blocks the calling thread. The argument is milliseconds
         /// despite the name; returns the actual elapsed milliseconds.
         /// </summary>
-        static double delayUs(double time)
+        internal static double delayUs(double time)
         {
             Stopwatch st = new Stopwatch();
             st.Start();
@@ -111,7 +111,7 @@ namespace WeatherSensor_Pro.Tool
         /// Standard Modbus-style CRC-16: start 0xFFFF, reflected polynomial 0xA001. Returns {hi,
         /// lo}, and an empty input yields {0, 0} rather than the initial value.
         /// </summary>
-        static byte[] CRC16(byte[] data)
+        public static byte[] CRC16(byte[] data)
         {
             int len = data.Length;
 
