@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using WeatherSensor_Pro.Tool.CommCommon;
+using Xunit;
+
+namespace WeatherSensor_Pro.Tests
+{
+    public class CommNetworkTests
+    {
+        static readonly byte[] Request = { 0x01, 0x03, 0x20, 0x00, 0x00, 0x08, 0x4F, 0xCC };
+        static readonly byte[] Answer = { 0x01, 0x03, 0x02, 0x00, 0x2A, 0x39, 0x9B };
+
+        static byte[] ReadExactly(NetworkStream stream, int n)
+        {
+            byte[] buf = new byte[n];
+            stream.ReadTimeout = 10000;
+            stream.ReadExactly(buf, 0, n);
+            return buf;
+        }
+
+        /// <summary>The peer checks the request, then answers it, in parts 100 ms apart.</summary>
+        static Task Answering(NetworkStream stream, params byte[][] parts) => Task.Run(() =>
+        {
+            Assert.Equal(Request, ReadExactly(stream, Request.Length));
+            foreach (byte[] part in parts)
+            {
+                stream.Write(part);
+                Thread.Sleep(100);
+            }
+        });
+
+        static AutoReceiveData[] WaitForUnasked(Func<AutoReceiveData[]> getReceiveBuffer)
+        {
+            AutoReceiveData[] got = new AutoReceiveData[0];
+            for (int i = 0; i < 500 && got.Length == 0; i++)
+            {
+                Thread.Sleep(10);
+                got = getReceiveBuffer();
+            }
+            return got;
+        }
+
+        static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        [Fact]
+        public async Task TcpClientExchanges()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using CommTcpClient comm = new CommTcpClient();
+            comm.InitPort("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            using TcpClient server = listener.AcceptTcpClient();
+            listener.Stop();
+            NetworkStream stream = server.GetStream();
+
+            Task peer = Answering(stream, Answer);
+            Assert.Equal(Answer, comm.SendAndWaitForResponse(Request, Answer.Length, 5000));
+            await peer;
+
+            peer = Answering(stream, Encoding.UTF8.GetBytes("[{\"t\":"), Encoding.UTF8.GetBytes("1}]"));
+            Assert.Equal("[{\"t\":1}]", comm.SendAndWaitForJsonResponse(Request, 5000));
+            await peer;
+
+            Assert.Throws<TimeoutException>(() => comm.SendAndWaitForResponse(Request, Answer.Length, 300));
+            ReadExactly(stream, Request.Length);
+
+            stream.Write(Answer);
+            Assert.Equal(Answer, WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
+
+            Assert.Throws<ArgumentException>(() => new CommTcpClient().InitPort("127.0.0.1", 65536));
+        }
+
+        [Fact]
+        public async Task TcpServerExchangesWithItsClient()
+        {
+            int port = FreePort();
+            using CommTcpServer comm = new CommTcpServer();
+            comm.InitPort(port);
+            using TcpClient client = new TcpClient(AddressFamily.InterNetwork);
+            client.Connect(IPAddress.Loopback, port);
+            for (int i = 0; i < 500 && comm.ClientCount == 0; i++)
+                Thread.Sleep(10);
+            Assert.Equal(1, comm.ClientCount);
+            string clientId = client.Client.LocalEndPoint.ToString();
+            Assert.Equal(new[] { clientId }, comm.OnlineClients);
+            NetworkStream stream = client.GetStream();
+
+            Task peer = Answering(stream, Answer);
+            Assert.Equal(Answer, comm.SendAndWaitForResponse(clientId, Request, Answer.Length, 5000));
+            await peer;
+
+            Assert.Throws<KeyNotFoundException>(() => comm.SendAndWaitForResponse("127.0.0.1:1", Request, Answer.Length, 300));
+
+            stream.Write(Answer);
+            Assert.Equal(Answer, WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
+        }
+
+        [Fact]
+        public async Task UdpExchangesWithItsTarget()
+        {
+            using UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            peer.Client.ReceiveTimeout = 10000;
+            using CommUdp comm = new CommUdp();
+            comm.InitPort(0);
+            comm.SetRemoteTarget("127.0.0.1", ((IPEndPoint)peer.Client.LocalEndPoint).Port);
+
+            Task answering = Task.Run(() =>
+            {
+                IPEndPoint from = null;
+                Assert.Equal(Request, peer.Receive(ref from));
+                peer.Send(Answer, Answer.Length, from);
+            });
+            Assert.Equal(Answer, comm.SendAndWaitForResponse(Request, Answer.Length, 5000));
+            await answering;
+
+            using CommUdp noTarget = new CommUdp();
+            noTarget.InitPort(0);
+            Assert.Throws<InvalidOperationException>(() => noTarget.SendAndWaitForResponse(Request, Answer.Length, 300));
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using System;
+using System.IO.Ports;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using WeatherSensor_Pro.Tool.CommCommon;
+using Xunit;
+
+namespace WeatherSensor_Pro.Tests
+{
+    public class CommSerialTests
+    {
+        // TestFrm's request: read 8 holding registers from 0x2000 at address 1
+        static readonly byte[] Request = { 0x01, 0x03, 0x20, 0x00, 0x00, 0x08, 0x4F, 0xCC };
+        static readonly byte[] Answer = Enumerable.Range(0, 21).Select(i => (byte)(i + 1)).ToArray();
+
+        static CommSerial Open(PtyPair pty)
+        {
+            CommSerial comm = new CommSerial();
+            comm.InitPort(pty.DevicePath, 4800, 8, Parity.None, StopBits.One);
+            return comm;
+        }
+
+        /// <summary>The peer checks the request, then answers it.</summary>
+        static Task Answering(PtyPair pty, params byte[][] parts) => Task.Run(() =>
+        {
+            Assert.Equal(Request, pty.Read(Request.Length));
+            foreach (byte[] part in parts)
+            {
+                pty.Write(part);
+                Thread.Sleep(100);
+            }
+        });
+
+        [Fact]
+        public async Task TestFrmRequestGetsItsAnswer()
+        {
+            using PtyPair pty = new PtyPair();
+            using CommSerial comm = Open(pty);
+            Task peer = Answering(pty, Answer);
+            Assert.Equal(Answer, comm.SendAndWaitForResponse(Request, 21, 5000));
+            await peer;
+        }
+
+        [Fact]
+        public async Task AsyncJsonAndUnaskedData()
+        {
+            using PtyPair pty = new PtyPair();
+            using CommSerial comm = Open(pty);
+
+            Task peer = Answering(pty, Answer);
+            TaskCompletionSource<byte[]> result = new TaskCompletionSource<byte[]>();
+            comm.SendAsync(Request, 21, 5000, (data, ex) => { if (ex != null) result.SetException(ex); else result.SetResult(data); });
+            Assert.Equal(Answer, await result.Task);
+            await peer;
+
+            peer = Answering(pty, Encoding.UTF8.GetBytes("{\"t\":[1,"), Encoding.UTF8.GetBytes("2]}"));
+            Assert.Equal("{\"t\":[1,2]}", comm.SendAndWaitForJsonResponse(Request, 5000));
+            await peer;
+
+            long before = comm.getCurTimeStap();
+            pty.Write(0x55, 0xAA);
+            AutoReceiveData[] got = new AutoReceiveData[0];
+            for (int i = 0; i < 500 && got.Length == 0; i++)
+            {
+                Thread.Sleep(10);
+                got = comm.GetReceiveBuffer();
+            }
+            Assert.Equal(new byte[] { 0x55, 0xAA }, got.SelectMany(d => d.receiveData));
+            Assert.InRange(got[0].timestap, before, comm.getCurTimeStap());
+        }
+
+        [Fact]
+        public void TimeoutAndPortErrors()
+        {
+            using PtyPair pty = new PtyPair();
+            using CommSerial comm = Open(pty);
+            Assert.Throws<TimeoutException>(() => comm.SendAndWaitForResponse(Request, 21, 300));
+            Assert.Throws<InvalidOperationException>(() => comm.InitPort(pty.DevicePath, 4800, 8, Parity.None, StopBits.One));
+            Assert.Throws<ArgumentNullException>(() => new CommSerial().InitPort("", 4800, 8, Parity.None, StopBits.One));
+            comm.ClosePort();
+            Assert.Throws<InvalidOperationException>(() => comm.SendAndWaitForResponse(Request, 21, 300));
+        }
+    }
+}
