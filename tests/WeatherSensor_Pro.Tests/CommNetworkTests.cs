@@ -13,7 +13,7 @@ namespace WeatherSensor_Pro.Tests
 {
     public class CommNetworkTests
     {
-        static readonly byte[] Request = { 0x01, 0x03, 0x20, 0x00, 0x00, 0x08, 0x4F, 0xCC };
+        static readonly byte[] Request = CommSerialTests.Request;
         static readonly byte[] Answer = { 0x01, 0x03, 0x02, 0x00, 0x2A, 0x39, 0x9B };
 
         static byte[] ReadExactly(NetworkStream stream, int n)
@@ -34,17 +34,6 @@ namespace WeatherSensor_Pro.Tests
                 Thread.Sleep(100);
             }
         });
-
-        static AutoReceiveData[] WaitForUnasked(Func<AutoReceiveData[]> getReceiveBuffer)
-        {
-            AutoReceiveData[] got = new AutoReceiveData[0];
-            for (int i = 0; i < 500 && got.Length == 0; i++)
-            {
-                Thread.Sleep(10);
-                got = getReceiveBuffer();
-            }
-            return got;
-        }
 
         static int FreePort()
         {
@@ -78,7 +67,7 @@ namespace WeatherSensor_Pro.Tests
             ReadExactly(stream, Request.Length);
 
             stream.Write(Answer);
-            Assert.Equal(Answer, WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
+            Assert.Equal(Answer, CommSerialTests.WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
 
             Assert.Throws<ArgumentException>(() => new CommTcpClient().InitPort("127.0.0.1", 65536));
         }
@@ -105,7 +94,7 @@ namespace WeatherSensor_Pro.Tests
             Assert.Throws<KeyNotFoundException>(() => comm.SendAndWaitForResponse("127.0.0.1:1", Request, Answer.Length, 300));
 
             stream.Write(Answer);
-            Assert.Equal(Answer, WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
+            Assert.Equal(Answer, CommSerialTests.WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
         }
 
         [Fact]

@@ -12,8 +12,20 @@ namespace WeatherSensor_Pro.Tests
     public class CommSerialTests
     {
         // TestFrm's request: read 8 holding registers from 0x2000 at address 1
-        static readonly byte[] Request = { 0x01, 0x03, 0x20, 0x00, 0x00, 0x08, 0x4F, 0xCC };
+        internal static readonly byte[] Request = { 0x01, 0x03, 0x20, 0x00, 0x00, 0x08, 0x4F, 0xCC };
         static readonly byte[] Answer = Enumerable.Range(0, 21).Select(i => (byte)(i + 1)).ToArray();
+
+        /// <summary>Polls a link's queue of unasked data until something is there.</summary>
+        internal static AutoReceiveData[] WaitForUnasked(Func<AutoReceiveData[]> getReceiveBuffer)
+        {
+            AutoReceiveData[] got = new AutoReceiveData[0];
+            for (int i = 0; i < 500 && got.Length == 0; i++)
+            {
+                Thread.Sleep(10);
+                got = getReceiveBuffer();
+            }
+            return got;
+        }
 
         static CommSerial Open(PtyPair pty)
         {
@@ -61,12 +73,7 @@ namespace WeatherSensor_Pro.Tests
 
             long before = comm.getCurTimeStap();
             pty.Write(0x55, 0xAA);
-            AutoReceiveData[] got = new AutoReceiveData[0];
-            for (int i = 0; i < 500 && got.Length == 0; i++)
-            {
-                Thread.Sleep(10);
-                got = comm.GetReceiveBuffer();
-            }
+            AutoReceiveData[] got = WaitForUnasked(comm.GetReceiveBuffer);
             Assert.Equal(new byte[] { 0x55, 0xAA }, got.SelectMany(d => d.receiveData));
             Assert.InRange(got[0].timestap, before, comm.getCurTimeStap());
         }
