@@ -122,8 +122,7 @@ namespace WeatherSensor_Pro.Test {
                 }
             );
 
-            // Returns before the reply arrives; the monitoring step below can start sending while
-            // this request is still waiting.
+            // Returns before the reply arrives.
             Console.WriteLine("已发送异步请求，等待回调...");
         }
 
@@ -147,7 +146,7 @@ namespace WeatherSensor_Pro.Test {
                 } catch (Exception ex) {
                     Console.WriteLine("定时获取数据异常：" + ex.Message);
                 }
-            }, null, 0, 5000);
+            }, null, 5000, 5000);
 
             // 等待用户按键
             Console.ReadKey();
