@@ -16,25 +16,6 @@ namespace WeatherSensor_Pro.Tests
         static readonly byte[] Request = CommSerialTests.Request;
         static readonly byte[] Answer = { 0x01, 0x03, 0x02, 0x00, 0x2A, 0x39, 0x9B };
 
-        static byte[] ReadExactly(NetworkStream stream, int n)
-        {
-            byte[] buf = new byte[n];
-            stream.ReadTimeout = 10000;
-            stream.ReadExactly(buf, 0, n);
-            return buf;
-        }
-
-        /// <summary>The peer checks the request, then answers it, in parts 100 ms apart.</summary>
-        static Task Answering(NetworkStream stream, params byte[][] parts) => Task.Run(() =>
-        {
-            Assert.Equal(Request, ReadExactly(stream, Request.Length));
-            foreach (byte[] part in parts)
-            {
-                stream.Write(part);
-                Thread.Sleep(100);
-            }
-        });
-
         static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -55,16 +36,16 @@ namespace WeatherSensor_Pro.Tests
             listener.Stop();
             NetworkStream stream = server.GetStream();
 
-            Task peer = Answering(stream, Answer);
+            Task peer = CommSerialTests.Answering(stream, Answer);
             Assert.Equal(Answer, comm.SendAndWaitForResponse(Request, Answer.Length, 5000));
             await peer;
 
-            peer = Answering(stream, Encoding.UTF8.GetBytes("[{\"t\":"), Encoding.UTF8.GetBytes("1}]"));
+            peer = CommSerialTests.Answering(stream, Encoding.UTF8.GetBytes("[{\"t\":"), Encoding.UTF8.GetBytes("1}]"));
             Assert.Equal("[{\"t\":1}]", comm.SendAndWaitForJsonResponse(Request, 5000));
             await peer;
 
             Assert.Throws<TimeoutException>(() => comm.SendAndWaitForResponse(Request, Answer.Length, 300));
-            ReadExactly(stream, Request.Length);
+            CommSerialTests.ReadExactly(stream, Request.Length);
 
             stream.Write(Answer);
             Assert.Equal(Answer, CommSerialTests.WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
@@ -87,7 +68,7 @@ namespace WeatherSensor_Pro.Tests
             Assert.Equal(new[] { clientId }, comm.OnlineClients);
             NetworkStream stream = client.GetStream();
 
-            Task peer = Answering(stream, Answer);
+            Task peer = CommSerialTests.Answering(stream, Answer);
             Assert.Equal(Answer, comm.SendAndWaitForResponse(clientId, Request, Answer.Length, 5000));
             await peer;
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
@@ -34,13 +35,21 @@ namespace WeatherSensor_Pro.Tests
             return comm;
         }
 
-        /// <summary>The peer checks the request, then answers it.</summary>
-        static Task Answering(PtyPair pty, params byte[][] parts) => Task.Run(() =>
+        internal static byte[] ReadExactly(Stream stream, int n)
         {
-            Assert.Equal(Request, pty.Read(Request.Length));
+            byte[] buf = new byte[n];
+            stream.ReadTimeout = 10000;
+            stream.ReadExactly(buf, 0, n);
+            return buf;
+        }
+
+        /// <summary>The peer checks the request, then answers it, in parts 100 ms apart.</summary>
+        internal static Task Answering(Stream stream, params byte[][] parts) => Task.Run(() =>
+        {
+            Assert.Equal(Request, ReadExactly(stream, Request.Length));
             foreach (byte[] part in parts)
             {
-                pty.Write(part);
+                stream.Write(part);
                 Thread.Sleep(100);
             }
         });
@@ -50,7 +59,7 @@ namespace WeatherSensor_Pro.Tests
         {
             using PtyPair pty = new PtyPair();
             using CommSerial comm = Open(pty);
-            Task peer = Answering(pty, Answer);
+            Task peer = Answering(pty.Peer.BaseStream, Answer);
             Assert.Equal(Answer, comm.SendAndWaitForResponse(Request, 21, 5000));
             await peer;
         }
@@ -61,13 +70,13 @@ namespace WeatherSensor_Pro.Tests
             using PtyPair pty = new PtyPair();
             using CommSerial comm = Open(pty);
 
-            Task peer = Answering(pty, Answer);
+            Task peer = Answering(pty.Peer.BaseStream, Answer);
             TaskCompletionSource<byte[]> result = new TaskCompletionSource<byte[]>();
             comm.SendAsync(Request, 21, 5000, (data, ex) => { if (ex != null) result.SetException(ex); else result.SetResult(data); });
             Assert.Equal(Answer, await result.Task);
             await peer;
 
-            peer = Answering(pty, Encoding.UTF8.GetBytes("{\"t\":[1,"), Encoding.UTF8.GetBytes("2]}"));
+            peer = Answering(pty.Peer.BaseStream, Encoding.UTF8.GetBytes("{\"t\":[1,"), Encoding.UTF8.GetBytes("2]}"));
             Assert.Equal("{\"t\":[1,2]}", comm.SendAndWaitForJsonResponse(Request, 5000));
             await peer;
 
