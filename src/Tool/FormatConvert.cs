@@ -177,10 +177,10 @@ namespace WeatherSensor_Pro.Tool
         /// <returns></returns>
         public static decimal BCDToFloat_P(byte[] temp, int begin, int BB)
         {
-            // The sign is the top bit of the raw third byte before the offset is removed. Bit set
-            // gives a positive value and bit clear a negative one, and % 128 strips that bit from
+            // The sign is the top bit of the third byte once the offset is removed. Bit clear
+            // gives a positive value and bit set a negative one, and % 128 strips that bit from
             // the integer digits. The result keeps four decimal places.
-            if (Convert.ToString(Convert.ToInt32(temp[begin + 2]), 2).PadLeft(8, '0').Substring(0, 1) == "1")
+            if (((temp[begin + 2] - 0x33) & 0x80) == 0)
                 return (Convert.ToUInt16(((temp[begin + 2] - 0x33) % 128).ToString("X")) * BB) * 1.0M +
                     (Convert.ToUInt16((temp[begin + 1] - 0x33).ToString("X"))) * 0.01M * BB +
                     (Convert.ToUInt16((temp[begin + 0] - 0x33).ToString("X"))) * 0.0001M * BB;
@@ -202,8 +202,9 @@ namespace WeatherSensor_Pro.Tool
         public static byte[] StrToHexByte(string hexString)
         {
             hexString = hexString.Replace(" ", "");
+            // An odd digit count pads the last digit to a byte, so "abc" gives AB 0C.
             if ((hexString.Length % 2) != 0)
-                hexString += " ";
+                hexString = hexString.Insert(hexString.Length - 1, "0");
             byte[] returnBytes = new byte[hexString.Length / 2];
             for (int i = 0; i < returnBytes.Length; i++)
                 returnBytes[i] = Convert.ToByte(hexString.Substring(i * 2, 2), 16);
@@ -292,9 +293,8 @@ namespace WeatherSensor_Pro.Tool
             string str = "";
             for (int i = 0; i < bytes.Length; i++)
             {
-                // "{0:X}" has no width, so bytes below 0x10 produce one digit. Without the comma
-                // separator, output like "a" + "1" cannot be split back unambiguously.
-                str += string.Format("{0:X}", bytes[i]);
+                // Two digits per byte, so bytes below 0x10 can be split back.
+                str += string.Format("{0:X2}", bytes[i]);
                 if (fenge && (i != bytes.Length - 1)) { str += string.Format("{0}", ","); }
             }
             return str.ToLower();
@@ -309,11 +309,10 @@ namespace WeatherSensor_Pro.Tool
             hex = hex.Replace("\n", "");
             hex = hex.Replace("\\", "");
             hex = hex.Replace(" ", "");
-            // An odd digit count gets "20" appended, but the dangling nibble shifts pairing, so
-            // the last original digit pairs with '2'.
+            // An odd digit count pads the last digit to a byte, so "abc" gives AB 0C.
             if (hex.Length % 2 != 0)
             {
-                hex += "20";//空格 
+                hex = hex.Insert(hex.Length - 1, "0");
             }
             // 需要将 hex 转换成 byte 数组。  
             byte[] bytes = new byte[hex.Length / 2];

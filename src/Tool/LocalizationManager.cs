@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -147,11 +148,11 @@ namespace WeatherSensor_Pro.Tool
                 SetWpfMultiLanguageText(fw, fw.Name);
             }
 
-            // Named menu items have their headers set directly, with no "_lang" filter, unlike
-            // SetWpfMultiLanguageText.
-            if (parent is System.Windows.Controls.MenuItem menuitem  && !string.IsNullOrEmpty(menuitem.Name))
+            // Menu items whose name is a text key get that text as header, with no "_lang" filter,
+            // unlike SetWpfMultiLanguageText. Every menu item's submenu is visited, named or not.
+            if (parent is System.Windows.Controls.MenuItem menuitem)
             {
-                menuitem.Header = GetString(menuitem.Name);
+                if (GetPropertyValue(langParent, menuitem.Name) is string text) menuitem.Header = text;
                 foreach (var item in menuitem.Items)
                 {
                     if (item is DependencyObject child) WpfFullUpdateControlText(child);
@@ -170,12 +171,12 @@ namespace WeatherSensor_Pro.Tool
             }
             else if (parent is TabControl tab)
             {
-                // This cast throws if a TabControl holds anything other than TabItem in Items.
-                foreach (TabItem item in tab.Items)
+                // Items bound from data are not TabItem controls and are skipped.
+                foreach (TabItem item in tab.Items.OfType<TabItem>())
                 {
-                    if (!string.IsNullOrEmpty(item.Name))
+                    if (GetPropertyValue(langParent, item.Name) is string text)
                     {
-                        item.Header = GetString(item.Name);
+                        item.Header = text;
                     }
                     if (item.Content is DependencyObject child) WpfFullUpdateControlText(child);
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -76,6 +77,67 @@ namespace WeatherSensor_Pro.Tests
 
             stream.Write(Answer);
             Assert.Equal(Answer, CommSerialTests.WaitForUnasked(comm.GetReceiveBuffer).SelectMany(d => d.receiveData));
+
+            // A client that closes its end is dropped.
+            client.Close();
+            for (int i = 0; i < 500 && comm.ClientCount > 0; i++)
+                Thread.Sleep(10);
+            Assert.Equal(0, comm.ClientCount);
+        }
+
+        /// <summary>Each request read from the stream is answered 100 ms later with its bytes reversed.</summary>
+        static Task AnsweringLate(Stream stream, int requests) => Task.Run(() =>
+        {
+            for (int i = 0; i < requests; i++)
+            {
+                byte[] request = CommSerialTests.ReadExactly(stream, Request.Length);
+                Thread.Sleep(100);
+                stream.Write(request.Reverse().ToArray());
+            }
+        });
+
+        static Task<byte[]> Sent(Action<Action<byte[], Exception>> sendAsync)
+        {
+            TaskCompletionSource<byte[]> result = new TaskCompletionSource<byte[]>();
+            sendAsync((data, ex) => { if (ex != null) result.SetException(ex); else result.SetResult(data); });
+            return result.Task;
+        }
+
+        [Fact]
+        public async Task AsyncSendsAtOnceEachGetTheirOwnAnswer()
+        {
+            // Enough pool threads that both sends start at once
+            ThreadPool.SetMinThreads(8, 8);
+            byte[] other = (byte[])Request.Clone();
+            other[0] = 2;
+
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using CommTcpClient tcpClient = new CommTcpClient();
+            tcpClient.InitPort("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
+            using TcpClient server = listener.AcceptTcpClient();
+            listener.Stop();
+            Task peer = AnsweringLate(server.GetStream(), 2);
+            Task<byte[]> first = Sent(callback => tcpClient.SendAsync(Request, Request.Length, 2000, callback));
+            Task<byte[]> second = Sent(callback => tcpClient.SendAsync(other, other.Length, 2000, callback));
+            Assert.Equal(Request.Reverse(), await first);
+            Assert.Equal(other.Reverse(), await second);
+            await peer;
+
+            int port = FreePort();
+            using CommTcpServer tcpServer = new CommTcpServer();
+            tcpServer.InitPort(port);
+            using TcpClient one = new TcpClient(AddressFamily.InterNetwork), two = new TcpClient(AddressFamily.InterNetwork);
+            one.Connect(IPAddress.Loopback, port);
+            two.Connect(IPAddress.Loopback, port);
+            for (int i = 0; i < 500 && tcpServer.ClientCount < 2; i++)
+                Thread.Sleep(10);
+            peer = Task.WhenAll(AnsweringLate(one.GetStream(), 1), AnsweringLate(two.GetStream(), 1));
+            first = Sent(callback => tcpServer.SendAsync(one.Client.LocalEndPoint.ToString(), Request, Request.Length, 2000, callback));
+            second = Sent(callback => tcpServer.SendAsync(two.Client.LocalEndPoint.ToString(), other, other.Length, 2000, callback));
+            Assert.Equal(Request.Reverse(), await first);
+            Assert.Equal(other.Reverse(), await second);
+            await peer;
         }
 
         [Fact]

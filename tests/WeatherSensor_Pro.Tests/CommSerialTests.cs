@@ -87,6 +87,30 @@ namespace WeatherSensor_Pro.Tests
             Assert.InRange(got[0].timestap, before, comm.getCurTimeStap());
         }
 
+        /// <summary>The device answers while a long request is still being written.</summary>
+        [Fact]
+        public async Task AnswerDuringTheWriteIsKept()
+        {
+            using PtyPair pty = new PtyPair();
+            using CommSerial comm = Open(pty);
+            byte[] longRequest = new byte[1 << 18];
+            Func<byte[], Task> answeringEarly = answer => Task.Run(() =>
+            {
+                ReadExactly(pty.Peer.BaseStream, 8);
+                pty.Write(answer);
+                Thread.Sleep(100);
+                ReadExactly(pty.Peer.BaseStream, longRequest.Length - 8);
+            });
+
+            Task peer = answeringEarly(Answer);
+            Assert.Equal(Answer, comm.SendAndWaitForResponse(longRequest, 21, 5000));
+            await peer;
+
+            peer = answeringEarly(Encoding.UTF8.GetBytes("{\"t\":1}"));
+            Assert.Equal("{\"t\":1}", comm.SendAndWaitForJsonResponse(longRequest, 5000));
+            await peer;
+        }
+
         [Fact]
         public void TimeoutAndPortErrors()
         {

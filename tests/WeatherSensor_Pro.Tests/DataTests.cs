@@ -49,7 +49,9 @@ namespace WeatherSensor_Pro.Tests
             // BCD digits with 0x33 added to each byte, lowest byte first
             Assert.Equal(5634.12M, FormatConvert.BCDToFloat(new byte[] { 0x45, 0x67, 0x89, 0x33 }, 0, 1));
             Assert.Equal(56.3412M, FormatConvert.BCDToFloat_P(new byte[] { 0x45, 0x67, 0x89 }, 0, 1));
-            Assert.Equal(-12.3412M, FormatConvert.BCDToFloat_P(new byte[] { 0x45, 0x67, 0x45 }, 0, 1));
+            Assert.Equal(12.3412M, FormatConvert.BCDToFloat_P(new byte[] { 0x45, 0x67, 0x45 }, 0, 1));
+            // the top bit of the highest data byte is the sign
+            Assert.Equal(-12.3412M, FormatConvert.BCDToFloat_P(new byte[] { 0x45, 0x67, 0xC5 }, 0, 1));
 
             Assert.Equal(new byte[] { 0x01, 0x0A, 0xFF }, FormatConvert.StrToHexByte("01 0A ff"));
             byte[] bytes = { 0x01, 0xAB };
@@ -58,6 +60,7 @@ namespace WeatherSensor_Pro.Tests
             Assert.Equal("AB01", FormatConvert.byteToHexStrRe(bytes, 2));
             Assert.Equal("48,69", FormatConvert.ToHex("Hi", "utf-8", true));
             Assert.Equal("Hi", FormatConvert.UnHex(FormatConvert.ToHex("Hi", "utf-8", false), "utf-8"));
+            Assert.Equal("\t1", FormatConvert.UnHex(FormatConvert.ToHex("\t1", "utf-8", false), "utf-8"));
         }
 
         [Fact]

@@ -18,6 +18,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
         public SerialPort _serialPort;
         private readonly AutoResetEvent _receiveEvent = new AutoResetEvent(false);
         private readonly object _lockObj = new object();
+        private readonly object _sendLock = new object(); // 异步发送依次进行，不共用接收缓冲区和工作模式
         private Encoding _encoding = Encoding.UTF8;
         private bool _disposed = false;
         public SerialReceiveMode rev_work_mode = SerialReceiveMode.ListenOnly;
@@ -56,8 +57,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
         /// <summary>
         /// Performs only a shallow completeness check: strings are skipped with escape handling,
         /// and brackets must pair up. Any letter not in the allowed set returns false, while digits
-        /// and separators are never validated. Text still inside an unclosed string counts as
-        /// complete if its brackets balance.
+        /// and separators are never validated. Text still inside an unclosed string is incomplete.
         /// </summary>
         public static bool IsCompleteJson(string json)
         {
@@ -84,8 +84,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                     // An escape backslash skips the next character as well, so "a\"b" is read as
                     // one string and not as two.
                     index++; // 跳过开头的引号
-                    while (index < json.Length)
+                    while (true)
                     {
+                        if (index >= json.Length) return false; // 字符串未闭合，数据不完整
                         char c = json[index];
                         if (c == '\"') // 遇到结束引号，跳出循环
                         {
@@ -119,7 +120,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                     index++;
                 }
                 // 处理合法JSON分隔符和值（包括 true/false/null）
-                else if (":,tfntruefalsenull-0123456789.".Contains(current.ToString()))
+                else if (":,tfntruefalsenull-+E0123456789.".Contains(current.ToString()))
                 {
                     index++;
                 }
@@ -297,11 +298,10 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 _autoReceiveBuffer.Clear();
             }
 
+            // The mode switches before Write, so a reply that arrives while writing is kept.
+            rev_work_mode = SerialReceiveMode.SendWaitReceive;
             // 发送数据
             _serialPort.Write(sendData, 0, sendData.Length);
-            // The mode switches only after Write. A reply that arrives before this line goes to
-            // the timestamped queue and is missed.
-            rev_work_mode = SerialReceiveMode.SendWaitReceive;
             // 等待数据
             DateTime start = DateTime.Now;
             while ((DateTime.Now - start).TotalMilliseconds < timeoutMilliseconds)
@@ -350,9 +350,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 _autoReceiveBuffer.Clear();
             }
 
+            rev_work_mode = SerialReceiveMode.SendWaitReceive;
             // 发送数据
             _serialPort.Write(sendData, 0, sendData.Length);
-            rev_work_mode = SerialReceiveMode.SendWaitReceive;
             // Bytes are accumulated across wake-ups because one JSON reply may come in several
             // DataReceived chunks.
             List<byte> receiveBytes = new List<byte>();
@@ -400,7 +400,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    byte[] res = SendAndWaitForResponse(sendData, expectedLength, timeoutMilliseconds);
+                    byte[] res;
+                    lock (_sendLock) res = SendAndWaitForResponse(sendData, expectedLength, timeoutMilliseconds);
                     callback?.Invoke(res, null);
                 }
                 catch (Exception ex)
@@ -415,7 +416,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    string res = SendAndWaitForJsonResponse(sendData,  timeoutMilliseconds);
+                    string res;
+                    lock (_sendLock) res = SendAndWaitForJsonResponse(sendData,  timeoutMilliseconds);
                     callback?.Invoke(res, null);
                 }
                 catch (Exception ex)

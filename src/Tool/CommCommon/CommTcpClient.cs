@@ -20,6 +20,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
 
         private readonly AutoResetEvent _receiveEvent = new AutoResetEvent(false);
         private readonly object _lockObj = new object();
+        private readonly object _sendLock = new object(); // 异步发送依次进行，不共用接收缓冲区和工作模式
         private Encoding _encoding = Encoding.UTF8;
         private bool _disposed = false;
 
@@ -80,8 +81,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 if (current == '\"')
                 {
                     index++; // 跳过开头的引号
-                    while (index < json.Length)
+                    while (true)
                     {
+                        if (index >= json.Length) return false; // 字符串未闭合，数据不完整
                         char c = json[index];
                         if (c == '\"') // 遇到结束引号，跳出循环
                         {
@@ -115,7 +117,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                     index++;
                 }
                 // 处理合法JSON分隔符和值（包括 true/false/null）
-                else if (":,tfntruefalsenull-0123456789.".Contains(current.ToString()))
+                else if (":,tfntruefalsenull-+E0123456789.".Contains(current.ToString()))
                 {
                     index++;
                 }
@@ -141,6 +143,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             if (port <= 0 || port > 65535) throw new ArgumentException("端口号必须在1-65535之间", nameof(port));
             if (IsOpen) throw new InvalidOperationException($"TCP已连接到{ipAddress}:{port}，请勿重复调用");
 
+            ClosePort(); // 释放已断开的旧连接
             _tcpClient = new TcpClient();
             _tcpClient.ReceiveTimeout = 500;
             _tcpClient.SendTimeout = 500;
@@ -362,7 +365,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    byte[] response = SendAndWaitForResponse(sendData, expectedLength, timeoutMilliseconds);
+                    byte[] response;
+                    lock (_sendLock) response = SendAndWaitForResponse(sendData, expectedLength, timeoutMilliseconds);
                     callback?.Invoke(response, null);
                 }
                 catch (Exception ex)
@@ -377,7 +381,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    string res = SendAndWaitForJsonResponse(sendData, timeoutMilliseconds);
+                    string res;
+                    lock (_sendLock) res = SendAndWaitForJsonResponse(sendData, timeoutMilliseconds);
                     callback?.Invoke(res, null);
                 }
                 catch (Exception ex)
@@ -417,7 +422,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
         // 关闭连接
         public bool ClosePort()
         {
-            if (!IsOpen) return true;
+            // Connected is false once the peer has dropped, so the stream and socket are still
+            // closed here unless the link was never opened.
+            if (_tcpClient == null) return true;
             try
             {
                 lock (_lockObj)

@@ -28,6 +28,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
         /// </summary>
         private readonly AutoResetEvent _receiveEvent = new AutoResetEvent(false);
         private readonly object _lockObj = new object();
+        private readonly object _sendLock = new object(); // 异步发送依次进行，不共用接收缓冲区和工作模式
         private Thread _listenThread; // 监听客户端连接线程
         private Encoding _encoding = Encoding.UTF8;
         private bool _disposed = false;
@@ -157,8 +158,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 {
                     i++; // 跳过起始双引号
                          // 查找字符串闭合引号（处理转义字符\"）
-                    while (i < json.Length)
+                    while (true)
                     {
+                        if (i >= json.Length) return false; // 字符串未闭合，数据不完整
                         if (json[i] == '"')
                         {
                             i++; // 跳过闭合引号
@@ -172,8 +174,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                         }
                         i++;
                     }
-                    // A string that never closes leaves the scan at the end of the text with the
-                    // brackets still open, so the result is false until more data arrives.
+                    // A string that never closes returns false above, until more data arrives.
                     continue;
                 }
 
@@ -200,7 +201,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 }
 
                 // 4. 匹配JSON合法结构字符（排除非法字符）
-                if (":,tfntruefalsenull-0123456789.".Contains(c.ToString()))
+                if (":,tfntruefalsenull-+E0123456789.".Contains(c.ToString()))
                 {
                     i++;
                     continue;
@@ -304,8 +305,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 }
                 catch
                 {
-                    // 监听异常/停止，退出循环
-                    break;
+                    // 停止监听时退出循环；单次接受失败（如握手中被重置）继续监听
+                    if (!_isListening) break;
                 }
             }
         }
@@ -341,6 +342,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                     // 客户端断开，移除字典并退出
                     lock (_lockObj)
                     {
+                        client?.Close();
                         _clientDict.Remove(clientId);
                         _streamDict.Remove(clientId);
                     }
@@ -391,14 +393,19 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                             _receiveEvent.Set();
                         }
                     }
+                    else if (client.Client.Poll(0, SelectMode.SelectRead) && client.Available == 0)
+                    {
+                        // Readable with nothing to read: the client closed its end.
+                        break;
+                    }
                     // The 10 ms pause keeps the polling thread from spinning a core between
                     // chunks.
                     Thread.Sleep(10);
                 }
                 catch
                 {
-                    // Any read error ends this client's thread; the cleanup after the loop drops
-                    // its entries.
+                    // Any read error ends this client's thread; the cleanup after the loop closes
+                    // and drops its entries.
                     break;
                 }
             }
@@ -408,6 +415,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 if (_clientDict.ContainsKey(clientId))
                 {
+                    _clientDict[clientId].Close();
                     _clientDict.Remove(clientId);
                     _streamDict.Remove(clientId);
                 }
@@ -601,8 +609,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                     throw new KeyNotFoundException($"客户端{clientId}不在线");
                 if (!_clientDict[clientId].Connected)
                 {
-                    // Removes the dead entry here; its receive thread will then find the key gone
-                    // and exit.
+                    // Closes and removes the dead entry here; its receive thread will then find the
+                    // key gone and exit.
+                    _clientDict[clientId].Close();
                     _clientDict.Remove(clientId);
                     _streamDict.Remove(clientId);
                     throw new InvalidOperationException($"客户端{clientId}已断开连接");
@@ -622,7 +631,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    var result = SendAndWaitForResponse(clientId, sendData, expectedLength, timeoutMilliseconds);
+                    byte[] result;
+                    lock (_sendLock) result = SendAndWaitForResponse(clientId, sendData, expectedLength, timeoutMilliseconds);
                     callback?.Invoke(result, null);
                 }
                 catch (Exception ex)
@@ -642,7 +652,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    var result = SendAndWaitForJsonResponse(clientId, sendData, timeoutMilliseconds);
+                    string result;
+                    lock (_sendLock) result = SendAndWaitForJsonResponse(clientId, sendData, timeoutMilliseconds);
                     callback?.Invoke(result, null);
                 }
                 catch (Exception ex)

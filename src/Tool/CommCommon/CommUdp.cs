@@ -22,6 +22,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
         private IPEndPoint _remoteEndPoint;
         private readonly AutoResetEvent _receiveEvent = new AutoResetEvent(false);
         private readonly object _lockObj = new object();
+        private readonly object _sendLock = new object(); // 异步发送依次进行，不共用接收缓冲区和工作模式
         private Thread _receiveThread;
         private Encoding _encoding = Encoding.UTF8;
         private bool _disposed = false;
@@ -109,8 +110,9 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 {
                     i++; // 跳过起始双引号
                          // 查找字符串闭合引号（处理转义字符\"）
-                    while (i < json.Length)
+                    while (true)
                     {
+                        if (i >= json.Length) return false; // 字符串未闭合，数据不完整
                         if (json[i] == '"')
                         {
                             i++; // 跳过闭合引号
@@ -146,7 +148,7 @@ namespace WeatherSensor_Pro.Tool.CommCommon
                 }
 
                 // 4. 匹配JSON合法结构字符（排除非法字符）
-                if (":,tfntruefalsenull-0123456789.".Contains(c.ToString()))
+                if (":,tfntruefalsenull-+E0123456789.".Contains(c.ToString()))
                 {
                     i++;
                     continue;
@@ -283,6 +285,10 @@ namespace WeatherSensor_Pro.Tool.CommCommon
 
                     // 降低CPU占用
                     Thread.Sleep(10);
+                }
+                catch (SocketException)
+                {
+                    // 单次接收出错（如发往无监听端口后的连接重置）不结束接收线程
                 }
                 catch (Exception)
                 {
@@ -458,7 +464,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    var result = SendAndWaitForResponse(sendData, expectedLength, timeoutMilliseconds);
+                    byte[] result;
+                    lock (_sendLock) result = SendAndWaitForResponse(sendData, expectedLength, timeoutMilliseconds);
                     callback?.Invoke(result, null);
                 }
                 catch (Exception ex)
@@ -477,7 +484,8 @@ namespace WeatherSensor_Pro.Tool.CommCommon
             {
                 try
                 {
-                    var result = SendAndWaitForJsonResponse(sendData, timeoutMilliseconds);
+                    string result;
+                    lock (_sendLock) result = SendAndWaitForJsonResponse(sendData, timeoutMilliseconds);
                     callback?.Invoke(result, null);
                 }
                 catch (Exception ex)
