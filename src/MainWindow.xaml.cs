@@ -23,6 +23,9 @@ namespace WeatherSensor_Pro
         public DebugRecShow_Frm debugRecShow_Frm;
         public CommSerial commSerial = new CommSerial();
         private ViewModel viewModel;
+        // 与 comParam.parityStrs / stopBitStrs 的下标一一对应
+        public static readonly Parity[] parityValues = { Parity.None, Parity.Odd, Parity.Even };
+        public static readonly StopBits[] stopBitValues = { StopBits.One, StopBits.OnePointFive, StopBits.Two };
 
         public MainWindow()
         {
@@ -50,7 +53,7 @@ namespace WeatherSensor_Pro
 
         private void Window_Closed(object sender, EventArgs e)
         {
-            // 调试窗口只隐藏，其读取线程不会结束
+            // 调试窗口关闭时只隐藏，不会自行退出程序
             Environment.Exit(0);
         }
 
@@ -83,8 +86,8 @@ namespace WeatherSensor_Pro
             string com = con.ComPort[con.SelectedComPort];
             // AUTO：默认波特率
             int baud = "AUTO".Equals(con.SelectedConComBaudRate) ? UtilParam.comParam.baudRates[UtilParam.AutoBaudIndex] : int.Parse(con.SelectedConComBaudRate);
-            Parity parity = new Parity[] { Parity.None, Parity.Odd, Parity.Even }[con.SelectedConComPrity];
-            StopBits stopBits = new StopBits[] { StopBits.One, StopBits.OnePointFive, StopBits.Two }[con.SelectedConStopBit];
+            Parity parity = parityValues[con.SelectedConComPrity];
+            StopBits stopBits = stopBitValues[con.SelectedConStopBit];
             string dataBits = con.ConComDataBit[con.SelectedConComDataBit];
             if (!UtilParam.serialOperateService.OpenSerial(com, baud, parity, int.Parse(dataBits), stopBits))
             {

@@ -47,14 +47,16 @@ namespace WeatherSensor_Pro.Frm
             lb_py_time.Text = "Built on " + UtilParam.verTime;
             lb_version.Text = UtilParam.ver;//版本
             double form_xml_main_wide = 0;
-            // When the main window is maximized its Left is not used, and 0 is taken as the left
-            // edge.
+            double form_xml_main_top = 0;
+            // When the main window is maximized its Left and Top are the restored ones and are not
+            // used; 0 is taken as the left and top edge.
             if (main_Frm.WindowState != System.Windows.WindowState.Maximized)
             {
                 form_xml_main_wide = main_Frm.Left;
+                form_xml_main_top = main_Frm.Top;
             }
             // Centres horizontally on the main window and places the box 250 below its top edge.
-            this.Location = new Point((int)(form_xml_main_wide + main_Frm.Width / 2 - this.Width / 2), (int)main_Frm.Top + 250);
+            this.Location = new Point((int)(form_xml_main_wide + main_Frm.Width / 2 - this.Width / 2), (int)form_xml_main_top + 250);
             LocalizationManager.RefreshUi(this);
 
             // Appended after RefreshUi so the translated label text is kept and the version

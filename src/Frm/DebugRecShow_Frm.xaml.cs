@@ -118,6 +118,7 @@ namespace WeatherSensor_Pro.Frm
                 debug_rec_txt.Document.Blocks.Clear();
                 countLine = 0;
                 Thread debugRecordShowt = new Thread(debugRecordShowM);
+                debugRecordShowt.IsBackground = true;
                 debugRecordShowt.Start();
             }
             catch (Exception ex)
@@ -269,7 +270,7 @@ namespace WeatherSensor_Pro.Frm
                                     // When the limit is passed, half of countLine is trimmed from
                                     // the top. With MaxLines 1000 the 1001st record removes 500
                                     // blocks and leaves countLine at 501.
-                                    for(int j = 0; j < countLine / 2; j++)
+                                    for(int j = 0, removeCount = countLine / 2; j < removeCount; j++)
                                     {
                                         // One dispatcher call per removed block; each one blocks
                                         // this thread until the UI thread runs it.

@@ -107,12 +107,14 @@ namespace WeatherSensor_Pro.Frm
                 txt_file.Text = UtilParam.upg_file_url;
 
                 double fx = 0;
-                // A maximized WPF window reports a stale Left, so 0 is used instead.
+                double fy = 0;
+                // A maximized WPF window reports a stale Left and Top, so 0 is used instead.
                 if (form1.WindowState != System.Windows.WindowState.Maximized)
                 {
                     fx = form1.Left;
+                    fy = form1.Top;
                 }
-                Location = new Point(((int)fx) , (int)form1.Top);
+                Location = new Point(((int)fx) , (int)fy);
 
             }
             catch (Exception exp)
@@ -125,13 +127,15 @@ namespace WeatherSensor_Pro.Frm
         public void setLocation(MainWindow form1)
         {
             double fx = 0;
+            double fy = 0;
             if (form1.WindowState != System.Windows.WindowState.Maximized)
             {
                 fx = form1.Left;
+                fy = form1.Top;
             }
             // Centres this form horizontally on the main window, 150 pixels below its top. A
-            // maximized main window is treated as starting at x = 0.
-            Location = new Point((int)(fx + form1.Width / 2 - this.Width / 2),(int)form1.Top + 150);
+            // maximized main window is treated as starting at x = 0, y = 0.
+            Location = new Point((int)(fx + form1.Width / 2 - this.Width / 2),(int)fy + 150);
         }
 
         public void con_ser()
@@ -197,7 +201,7 @@ namespace WeatherSensor_Pro.Frm
 
                                 serial_.Read(usb_recv_buff, 0, usb_recv_len);
 
-                                for (int i = 0; i < usb_recv_len; i++)
+                                for (int i = 0; i < usb_recv_len && i < back_data.Length; i++)
                                 {
                                     back_data[i] = usb_recv_buff[i];
                                 }
@@ -343,6 +347,14 @@ namespace WeatherSensor_Pro.Frm
                 return;
             }
 
+            // 共用串口已关闭（如设备被拔出）时不开始升级
+            if (UtilParam.serialOperateService.Serial == null || !UtilParam.serialOperateService.Serial.IsOpen)
+            {
+                lb_upg_statu_upg_frm_lang.Text = WeatherSensor_Pro.Tool.LocalizationManager.GetString("Tip_DeviceNotOpen");
+                lb_upg_statu_upg_frm_lang.ForeColor = Color.Red;
+                return;
+            }
+
             txt_focus.Select();
             txt_focus.Focus();
 
@@ -398,13 +410,11 @@ namespace WeatherSensor_Pro.Frm
                 if (send_d.IsAlive) { send_d.Abort(); }
             }
 
+            // The flag is raised here, not only in send_upg_data, so the receive thread that
+            // con_ser starts never sees 0 and returns at once.
+            UtilParam.is_upging = 1;
             send_d = new Thread(send_upg_data);
             send_d.Start();
-
-            // This pause gives send_upg_data time to set is_upging to 1 before con_ser starts the
-            // receive thread. If the flag is still 0, that thread returns at once and no reply is
-            // ever flagged.
-            Thread.Sleep(2);
 
             // Thread_usb_recv only idles while DeviceIsLock is false, so the flag is raised before
             // the receiver is started.
@@ -650,7 +660,8 @@ namespace WeatherSensor_Pro.Frm
                             {
                                 continue;
                             }
-                            step = STEP_CFG_A_CMD_FIRMWARE;
+                            // An image of one packet goes straight to the last-packet step, which pads.
+                            step = progressBar_upg.Maximum > 1 ? STEP_CFG_A_CMD_FIRMWARE : STEP_CFG_A_CMD_LAST_FIRMWARE;
 
                             break;
                         case STEP_CFG_A_CMD_FIRMWARE:
@@ -876,8 +887,28 @@ namespace WeatherSensor_Pro.Frm
                     }
 
                 }
-                catch (Exception exp)
-                { }
+                catch (Exception exp) when (!(exp is ThreadAbortException))
+                {
+                    // A failed write or step stops the run and is shown, as a sum mismatch is.
+                    step = 255;
+                    UtilParam.is_runing_upg = 0;
+                    try
+                    {
+                        this.BeginInvoke(new Action(() => {
+                            lb_upg_statu_upg_frm_lang.Text = WeatherSensor_Pro.Tool.LocalizationManager.GetString("ExceptionTip") + ": " + exp.Message;
+                            lb_upg_statu_upg_frm_lang.ForeColor = Color.Red;
+
+                            btn_upg_upg_frm_lang.Enabled = true;
+                            cm_p_set.Enabled = true;
+                            cm_databit_set.Enabled = true;
+                            cm_stopbit_set.Enabled = true;
+                            btn_stop_upg_frm_lang.Enabled = false;
+                            cm_serialport.Enabled = true;
+                        }));
+                    }
+                    catch (Exception)
+                    { }
+                }
             }
         }
 
@@ -1045,10 +1076,13 @@ namespace WeatherSensor_Pro.Frm
                 }
 
                 UtilParam.DeviceIsLock = false;
-                // The main window goes back to listen-only mode at its own baud, because the
-                // upgrade may have left the shared port at another rate and framing.
+                // The main window goes back to listen-only mode at its own baud and framing, because
+                // the upgrade may have left the shared port at another rate and framing.
                 UtilParam.mainWindow.commSerial.rev_work_mode = WeatherSensor_Pro.Tool.CommCommon.SerialReceiveMode.ListenOnly;
                 UtilParam.mainWindow.commSerial._serialPort.BaudRate = UtilParam.CUR_BAUD;
+                UtilParam.mainWindow.commSerial._serialPort.Parity = MainWindow.parityValues[Array.IndexOf(UtilParam.comParam.parityStrs, UtilParam.CUR_PARITY)];
+                UtilParam.mainWindow.commSerial._serialPort.DataBits = int.Parse(UtilParam.CUR_DATABITS);
+                UtilParam.mainWindow.commSerial._serialPort.StopBits = MainWindow.stopBitValues[Array.IndexOf(UtilParam.comParam.stopBitStrs, UtilParam.CUR_STOPBITS)];
                 UtilParam.mainWindow.Btn_ReadSetInfo_Click(null, null);
 
                 if (UtilParam.isGetStatusPause)

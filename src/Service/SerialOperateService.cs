@@ -239,6 +239,8 @@ namespace WeatherSensor_Pro.Service
             }
             catch (Exception)
             {
+                // A failed read, such as an unplugged device, is logged in red like a failed write.
+                Tool.UIUtil.AddDebugText("read error.", Brushes.Red);
             }
         }
 

@@ -12,6 +12,7 @@ namespace WeatherSensor_Pro.Entity.AddrManage
             readRegisterCount = readEndingAddr - readStartAddr + 1;
             saveStartAddr = 0x2000;
             saveEndingAddr = 0x200B;
+            saveRegisterCount = saveEndingAddr - saveStartAddr + 1;
 
             // Reset and restore-default commands use single registers outside the save range.
             resetAddr = 0x2015;

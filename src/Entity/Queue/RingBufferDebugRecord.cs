@@ -91,9 +91,8 @@ namespace WeatherSensor_Pro.Entity.Queue
 
         public void Clear()
         {
-            // This locks on the instance, not on _buffer, so it does not exclude Enqueue or
-            // Dequeue.
-            lock (this)
+            // Same lock as Enqueue and Dequeue, so a reset cannot interleave with them.
+            lock (_buffer)
             {
                 _nTail = 0;
                 _nHead = 0;

@@ -83,9 +83,8 @@ namespace WeatherSensor_Pro.Entity.Queue
 
         public void Clear()
         {
-            // This locks the instance rather than _buffer, so it does not serialize against
-            // Enqueue.
-            lock (this)
+            // Same lock as Enqueue and Dequeue, so a reset cannot interleave with them.
+            lock (_buffer)
             {
                 _nTail = 0;
                 _nHead = 0;
