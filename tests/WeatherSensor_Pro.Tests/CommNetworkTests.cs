@@ -26,15 +26,23 @@ namespace WeatherSensor_Pro.Tests
             return port;
         }
 
-        [Fact]
-        public async Task TcpClientExchanges()
+        /// <summary>A CommTcpClient connected on loopback to a plain socket, which plays the server.</summary>
+        static CommTcpClient ConnectedTcpClient(out TcpClient server)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            using CommTcpClient comm = new CommTcpClient();
+            CommTcpClient comm = new CommTcpClient();
             comm.InitPort("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-            using TcpClient server = listener.AcceptTcpClient();
+            server = listener.AcceptTcpClient();
             listener.Stop();
+            return comm;
+        }
+
+        [Fact]
+        public async Task TcpClientExchanges()
+        {
+            using CommTcpClient comm = ConnectedTcpClient(out TcpClient accepted);
+            using TcpClient server = accepted;
             NetworkStream stream = server.GetStream();
 
             Task peer = CommSerialTests.Answering(stream, Answer);
@@ -96,13 +104,6 @@ namespace WeatherSensor_Pro.Tests
             }
         });
 
-        static Task<byte[]> Sent(Action<Action<byte[], Exception>> sendAsync)
-        {
-            TaskCompletionSource<byte[]> result = new TaskCompletionSource<byte[]>();
-            sendAsync((data, ex) => { if (ex != null) result.SetException(ex); else result.SetResult(data); });
-            return result.Task;
-        }
-
         [Fact]
         public async Task AsyncSendsAtOnceEachGetTheirOwnAnswer()
         {
@@ -111,15 +112,11 @@ namespace WeatherSensor_Pro.Tests
             byte[] other = (byte[])Request.Clone();
             other[0] = 2;
 
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            using CommTcpClient tcpClient = new CommTcpClient();
-            tcpClient.InitPort("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
-            using TcpClient server = listener.AcceptTcpClient();
-            listener.Stop();
+            using CommTcpClient tcpClient = ConnectedTcpClient(out TcpClient accepted);
+            using TcpClient server = accepted;
             Task peer = AnsweringLate(server.GetStream(), 2);
-            Task<byte[]> first = Sent(callback => tcpClient.SendAsync(Request, Request.Length, 2000, callback));
-            Task<byte[]> second = Sent(callback => tcpClient.SendAsync(other, other.Length, 2000, callback));
+            Task<byte[]> first = CommSerialTests.Sent(callback => tcpClient.SendAsync(Request, Request.Length, 2000, callback));
+            Task<byte[]> second = CommSerialTests.Sent(callback => tcpClient.SendAsync(other, other.Length, 2000, callback));
             Assert.Equal(Request.Reverse(), await first);
             Assert.Equal(other.Reverse(), await second);
             await peer;
@@ -133,8 +130,8 @@ namespace WeatherSensor_Pro.Tests
             for (int i = 0; i < 500 && tcpServer.ClientCount < 2; i++)
                 Thread.Sleep(10);
             peer = Task.WhenAll(AnsweringLate(one.GetStream(), 1), AnsweringLate(two.GetStream(), 1));
-            first = Sent(callback => tcpServer.SendAsync(one.Client.LocalEndPoint.ToString(), Request, Request.Length, 2000, callback));
-            second = Sent(callback => tcpServer.SendAsync(two.Client.LocalEndPoint.ToString(), other, other.Length, 2000, callback));
+            first = CommSerialTests.Sent(callback => tcpServer.SendAsync(one.Client.LocalEndPoint.ToString(), Request, Request.Length, 2000, callback));
+            second = CommSerialTests.Sent(callback => tcpServer.SendAsync(two.Client.LocalEndPoint.ToString(), other, other.Length, 2000, callback));
             Assert.Equal(Request.Reverse(), await first);
             Assert.Equal(other.Reverse(), await second);
             await peer;

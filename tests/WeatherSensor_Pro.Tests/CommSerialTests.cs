@@ -43,6 +43,14 @@ namespace WeatherSensor_Pro.Tests
             return buf;
         }
 
+        /// <summary>Starts a SendAsync call and returns its reply, or its error, as a task.</summary>
+        internal static Task<byte[]> Sent(Action<Action<byte[], Exception>> sendAsync)
+        {
+            TaskCompletionSource<byte[]> result = new TaskCompletionSource<byte[]>();
+            sendAsync((data, ex) => { if (ex != null) result.SetException(ex); else result.SetResult(data); });
+            return result.Task;
+        }
+
         /// <summary>The peer checks the request, then answers it, in parts 100 ms apart.</summary>
         internal static Task Answering(Stream stream, params byte[][] parts) => Task.Run(() =>
         {
@@ -71,9 +79,7 @@ namespace WeatherSensor_Pro.Tests
             using CommSerial comm = Open(pty);
 
             Task peer = Answering(pty.Peer.BaseStream, Answer);
-            TaskCompletionSource<byte[]> result = new TaskCompletionSource<byte[]>();
-            comm.SendAsync(Request, 21, 5000, (data, ex) => { if (ex != null) result.SetException(ex); else result.SetResult(data); });
-            Assert.Equal(Answer, await result.Task);
+            Assert.Equal(Answer, await Sent(callback => comm.SendAsync(Request, 21, 5000, callback)));
             await peer;
 
             peer = Answering(pty.Peer.BaseStream, Encoding.UTF8.GetBytes("{\"t\":[1,"), Encoding.UTF8.GetBytes("2]}"));
