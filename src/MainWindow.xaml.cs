@@ -256,7 +256,7 @@ namespace WeatherSensor_Pro
 
         private void AboutFrm_Click(object sender, RoutedEventArgs e)
         {
-            new Abort_Frm(this).ShowDialog();
+            new About_Frm(this).ShowDialog();
         }
 
         private void Btn_DebugTool_Click(object sender, RoutedEventArgs e)

@@ -33,7 +33,7 @@ namespace WeatherSensor_Pro.Common
         /// <summary>
         /// Timeout in milliseconds (30 s).
         /// </summary>
-        public static long max_timeout = (long)30000;//设备打开传感器串口后，数据回传超时时间
+        public static long max_timeout = 30000;//设备打开传感器串口后，数据回传超时时间
 
         public static int MAX_REV_LEG = 1024 * 4;
         public static bool IsAutoBaud = false;//自动速率检测是否有效

@@ -360,12 +360,9 @@ namespace WeatherSensor_Pro.Frm
 
             // These parse the hidden text boxes, which were refilled with defaults above when
             // empty. The key-press filter limits them to unsigned digits.
-            int tt = Convert.ToInt32(txt_page_size.Text);
-            UtilParam.package_size = tt;
-            int baud_t = Convert.ToInt32(txt_baudupg.Text);
-            UtilParam.baud_upg = baud_t;
-            int baud_hank = Convert.ToInt32(txt_hank_dtime.Text);
-            UtilParam.hank_dtime = baud_hank;
+            UtilParam.package_size = Convert.ToInt32(txt_page_size.Text);
+            UtilParam.baud_upg = Convert.ToInt32(txt_baudupg.Text);
+            UtilParam.hank_dtime = Convert.ToInt32(txt_hank_dtime.Text);
 
 
             cb_fix_baud.Checked = false;
@@ -541,7 +538,7 @@ namespace WeatherSensor_Pro.Frm
             send_data[0] = (byte)'h';
             send_data[1] = (byte)':';
             send_data[2] = (byte)'W';
-            send_data[3] = (byte)STEP_CFG_A_UPDATE;
+            send_data[3] = STEP_CFG_A_UPDATE;
             send_data[20] = 0;
             send_data[21] = (byte)'E';
             send_data[22] = (byte)'.';

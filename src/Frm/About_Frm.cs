@@ -10,7 +10,7 @@ namespace WeatherSensor_Pro.Frm
     /// <summary>
     /// 关于窗体
     /// </summary>
-    public partial class Abort_Frm : Form
+    public partial class About_Frm : Form
     {
         /// <summary>
         /// Offset of the press inside TopBar or the title label, kept so the form moves by the
@@ -35,7 +35,7 @@ namespace WeatherSensor_Pro.Frm
                 Location = new Point(this.Location.X + e.X - downPoint.X, this.Location.Y + e.Y - downPoint.Y);
             }
         }
-        public Abort_Frm(MainWindow main_Frm)
+        public About_Frm(MainWindow main_Frm)
         {
             InitializeComponent();
             TopBar.MouseDown += new MouseEventHandler(TopBar_MouseDown);
@@ -81,7 +81,7 @@ namespace WeatherSensor_Pro.Frm
             lb_form_close.ForeColor = Color.White;
         }
 
-        private void Abort_Frm_Load(object sender, EventArgs e)
+        private void About_Frm_Load(object sender, EventArgs e)
         {
 
         }

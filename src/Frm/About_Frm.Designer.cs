@@ -1,6 +1,6 @@
 namespace WeatherSensor_Pro.Frm
 {
-    partial class Abort_Frm
+    partial class About_Frm
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -154,7 +154,7 @@ namespace WeatherSensor_Pro.Frm
             this.lb_readme_about_frm_lang.Text = "版权所有(©)2019~2025 示例软件工作室";
             this.lb_readme_about_frm_lang.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // Abort_Frm
+            // About_Frm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 17F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -171,9 +171,9 @@ namespace WeatherSensor_Pro.Frm
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
             this.MaximizeBox = false;
-            this.Name = "Abort_Frm";
+            this.Name = "About_Frm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-            this.Load += new System.EventHandler(this.Abort_Frm_Load);
+            this.Load += new System.EventHandler(this.About_Frm_Load);
             this.TopBar.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
